@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class IdBoss : MonoBehaviour {
+
+    public int id;
+
+
+}
