@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BlockRed : MonoBehaviour
+{
+    public void DestroyBlock()
+    {
+        gameObject.Recycle();
+    }
+}

@@ -1,0 +1,7 @@
+public enum GameState
+{
+    Ready,
+    Playing,
+    Pause,
+    Win
+}

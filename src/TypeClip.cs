@@ -1,0 +1,5 @@
+public enum TypeClip
+{
+    musicBoss,
+    hidecheck
+}
