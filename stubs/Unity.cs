@@ -211,8 +211,10 @@ namespace UnityEngine
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => base.GetHashCode();
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Host.components.Where(c => c.gameObject.activeInHierarchy).OfType<T>().FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            Host.components.Where(c => c.gameObject.activeInHierarchy).OfType<T>().ToArray();
+
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
         public static void Destroy(Object obj)
         {
@@ -260,7 +262,7 @@ namespace UnityEngine
             if (from is Behaviour b) ((Behaviour)to).on = b.on;
             for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsNotSerialized)
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)))
                         f.SetValue(to, Remap(f.GetValue(from), map));
         }
 
