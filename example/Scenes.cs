@@ -183,7 +183,6 @@ public static class Scenes
         bossSpawn.Add<IdBoss>();
         GameObject coin = Prefab("Coin", layer: "Item");
         coin.Add<MoveObject>();
-        coin.Add<RotateObj>();
         GameObject star = Prefab("Star", "Star", "Item");
         star.Add<ScaleEffect>();
         GameObject tree = Prefab("TreeEnemy", "Enemy");
@@ -217,6 +216,7 @@ public static class Scenes
         GameObject bulletPoint = Prefab("BulletPoint", id: 83);
         GameObject heartPoint = Prefab("HeartPoint", id: 87);
         GameObject checkPoint = Prefab("CheckPoint", "Respawn");
+        checkPoint.Add<RotateObj>();
         GameObject finish = Prefab("Finish", "Finish", id: 24);
         Make("PrefabManager").Add<PrefabManager>(p =>
         {

@@ -11,7 +11,14 @@ public class MoveObject : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        transform.DOKill();
         transform.DOLocalMoveY(transform.localPosition.y + distance, time).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+    }
+
+    void OnDisable()
+    {
+        if (enabled)
+        {
+            transform.DOKill();
+        }
     }
 }
