@@ -76,6 +76,9 @@ public class LevelTests : GameTest
         Assert.False(GameManager.Ins.popupControl.parentGameover.activeSelf);
         Host.Run(1.1f);
         Assert.True(GameManager.Ins.popupControl.parentGameover.activeSelf);
+        Click(GameManager.Ins.popupControl.btnReplay, 3);
+        Assert.False(GameManager.Ins.popupControl.parentGameover.activeSelf);
+        Assert.Equal(3, UI.numOfHeart);
     }
 
     [Fact]
