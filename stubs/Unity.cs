@@ -120,8 +120,7 @@ namespace UnityEngine
             finally { held = null; }
             foreach (GameObject g in made) g.held = false;
             foreach (GameObject g in made)
-                if (!g.destroyed && g.activeInHierarchy)
-                    foreach (Component c in g.components.ToArray()) Wake(c);
+                foreach (Component c in g.components.ToArray()) Wake(c);
         }
 
         static void Broadcast(string method)
@@ -130,11 +129,12 @@ namespace UnityEngine
                 if (c.live) Call(c, method);
         }
 
+        /// <summary>Awake when first active in the hierarchy, then OnEnable while enabled.</summary>
         internal static void Wake(Component c)
         {
-            if (c.destroyed) return;
+            if (c.destroyed || c.gameObject.held || !c.gameObject.activeInHierarchy) return;
             if (!c.awoken) { c.awoken = true; Call(c, "Awake"); }
-            if (c is Behaviour b && b.enabled && !c.live && c.gameObject.activeInHierarchy) { c.live = true; Call(c, "OnEnable"); }
+            if (c is Behaviour b && b.enabled && !c.live) { c.live = true; Call(c, "OnEnable"); }
         }
 
         internal static void Sleep(Component c)
@@ -320,7 +320,7 @@ namespace UnityEngine
             c.owner = this;
             components.Add(c);
             Host.components.Add(c);
-            if (!held && activeInHierarchy) Host.Wake(c);
+            Host.Wake(c);
             return c;
         }
 

@@ -107,6 +107,7 @@ public class LevelTests : GameTest
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(0, SoundManager.Ins.music.volume);
         Assert.Equal("1-1", win.txtLevel.text);
+        Assert.Equal("1000", win.txtCoin.text);
         Assert.Equal(1, win.starObj.Count(s => s.activeSelf));
         Assert.Equal(new[] { 1, 1, 0 }, Save().listDatamap[0].dataLevel.Take(3).Select(l => l.status));
         Assert.Equal(1, Save().listDatamap[0].dataLevel[0].star);

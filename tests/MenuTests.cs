@@ -48,8 +48,10 @@ public class MenuTests : GameTest
         DataListMap save = Save();
         save.listDatamap[0].dataLevel[0].star = 2;
         Ultis.SaveData("DataMap.json", save, true);
-        Load(0, 2);
+        Load(0, 0.3f);
         PageInfo[] pages = MapControl.Ins.pages;
+        Assert.Equal(0, pages[0].level[7].GetComponent<Image>().color.a);
+        Host.Run(1.7f);
         MapModel first = pages[0].level[0].GetComponent<MapModel>();
         Assert.Equal(new[] { true, false, false, false, false, false, false, false }, pages[0].level.Select(l => l.GetComponent<Button>().interactable));
         Assert.Equal(new[] { true, true, false }, first.star.Select(s => s.activeSelf));

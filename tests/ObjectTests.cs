@@ -28,8 +28,8 @@ public class ObjectTests : GameTest
         var scales = new HashSet<float>();
         Assert.Equal((14, 18), Range(() => { scales.Add(bee.transform.localScale.x); return bee.transform.position.x; }, 8));
         Assert.Equal(new HashSet<float> { 1, -1 }, scales);
+        Assert.Equal((2, 6), Range(() => spider.line.GetPosition(1).y, 8));
         Assert.Equal(new Vector3(22, 6), spider.line.GetPosition(0));
-        Assert.Equal(spider.transform.position, spider.line.GetPosition(1));
     }
 
     [Fact]
