@@ -33,8 +33,6 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-
     /// <summary>
     /// The engine's side of the frames: the scenes, the live objects, the coroutines and invokes.
     /// </summary>
@@ -262,7 +260,7 @@ namespace UnityEngine
             if (from is Behaviour b) ((Behaviour)to).on = b.on;
             for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)))
+                    if (f.IsPublic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)))
                         f.SetValue(to, Remap(f.GetValue(from), map));
         }
 
@@ -365,8 +363,6 @@ namespace UnityEngine
         public bool isActiveAndEnabled => on && owner.activeInHierarchy;
     }
 
-    public class Coroutine { }
-
     public class WaitForSeconds
     {
         internal readonly float seconds;
@@ -376,11 +372,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         /// <summary>Runs the routine to its first yield now; it goes on after Update, on scaled time.</summary>
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            Host.Advance(this, routine);
-            return new Coroutine();
-        }
+        public void StartCoroutine(IEnumerator routine) { Host.Advance(this, routine); }
 
         public void StopCoroutine(IEnumerator routine) { Host.routines.RemoveAll(r => r.routine == routine); }
         public void Invoke(string methodName, float time) { Host.invokes.Add((this, methodName, Time.time + time, 0)); }
