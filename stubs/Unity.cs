@@ -44,7 +44,7 @@ namespace UnityEngine
         internal static readonly List<(MonoBehaviour owner, IEnumerator routine, float at)> routines = new List<(MonoBehaviour, IEnumerator, float)>();
         internal static readonly List<(MonoBehaviour owner, string method, float at, float rate)> invokes = new List<(MonoBehaviour, string, float, float)>();
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), nextKeys = new HashSet<KeyCode>();
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal static List<GameObject> held;
         internal static int pendingScene = -1;
         /// <summary>What GUI.Label drew in the last frame.</summary>
@@ -184,12 +184,12 @@ namespace UnityEngine
         internal static void Call(object target, string name, params object[] args)
         {
             Type type = target.GetType();
-            if (!methods.TryGetValue((type, name + args.Length), out MethodInfo method))
+            if (!methods.TryGetValue((type, name, args.Length), out MethodInfo method))
             {
                 for (Type t = type; t != null && method == null; t = t.BaseType)
                     method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                         .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
-                methods[(type, name + args.Length)] = method;
+                methods[(type, name, args.Length)] = method;
             }
             try { method?.Invoke(target, args); }
             catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
