@@ -42,7 +42,7 @@ public class Pause : MonoBehaviour
         GameManager.Ins.SaveDataCoin();
         GameManager.Ins.LoadScene(0);
         Time.timeScale = 1;
-        isResetButton = true;
+        isResetButton = false;
     }
 
     private void OnClickContinue() {
@@ -52,7 +52,7 @@ public class Pause : MonoBehaviour
 
         GameManager.Ins.popupControl.parentPause.SetActive(false);
         Time.timeScale = 1;
-        isResetButton = true;
+        isResetButton = false;
     }
 
     private void OnClickBtnRePlay() {
@@ -64,7 +64,7 @@ public class Pause : MonoBehaviour
         GameManager.Ins.SaveDataCoin();
         SpawnManager.Ins.ReSpawnMap(false);
         gameObject.SetActive(false);
-        isResetButton = true;
+        isResetButton = false;
     }
 
     private void OnEnable() {

@@ -51,7 +51,7 @@ public class DataMap {
 
     public int GetStar() {
         int result = 0;
-        for (int i = 0; i <dataLevel.Count - 1; i++) {
+        for (int i = 0; i <dataLevel.Count; i++) {
             result += dataLevel[i].star;
         }
         return result;

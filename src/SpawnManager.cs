@@ -60,6 +60,7 @@ public class SpawnManager : MonoBehaviour
     private GameObject player;
     private GameObject boss;
     private bool isHideLand = false;
+    private IEnumerator fadeHide;
     private static UnityAction fx;
     void Awake()
     {
@@ -116,15 +117,16 @@ public class SpawnManager : MonoBehaviour
 
     public void HideLand()
     {
-        // Does nothing once the hidden area is faded out. ShowHide clears the flag when it fades
-        // back in.
+        // Does nothing while the hidden area fades or is faded out. ShowHide clears the flag when
+        // it fades back in.
         if (!isHideLand)
         {
             SoundManager.Ins.PlayClipSingle(TypeClip.hidecheck, 1);
-            // StopCoroutine on a freshly created enumerator does not match the running one, so it
-            // does not stop an earlier fade.
-            StopCoroutine(AnimateColorDownHide());
-            StartCoroutine(AnimateColorDownHide());
+            isHideLand = true;
+            // The running fade, if any, is stopped through the enumerator it was started with.
+            if (fadeHide != null) StopCoroutine(fadeHide);
+            fadeHide = AnimateColorDownHide();
+            StartCoroutine(fadeHide);
         }
     }
 
@@ -138,9 +140,6 @@ public class SpawnManager : MonoBehaviour
             yield return new WaitForSeconds(0.02f);
         }
         materialHide.color = new Color(1, 1, 1, 0);
-        // The flag is set only after the fade completes, so HideLand calls during the fade start
-        // another fade.
-        isHideLand = true;
     }
 
     IEnumerator AnimateColorUpHide()
@@ -152,25 +151,26 @@ public class SpawnManager : MonoBehaviour
             yield return new WaitForSeconds(0.02f);
         }
         materialHide.color = new Color(1, 1, 1, 1);
-        isHideLand = false;
     }
 
     /// <summary>
-    /// Restores full opacity without touching isHideLand.
+    /// Stops a running fade and restores full opacity, so the next entry fades the area again.
     /// </summary>
     public void ResetHide()
     {
-        StopCoroutine(AnimateColorUpHide());
-        StopCoroutine(AnimateColorDownHide());
+        if (fadeHide != null) StopCoroutine(fadeHide);
         materialHide.color = new Color(1, 1, 1, 1);
+        isHideLand = false;
     }
 
     public void ShowHide()
     {
         if (isHideLand)
         {
-            StopCoroutine(AnimateColorUpHide());
-            StartCoroutine(AnimateColorUpHide());
+            isHideLand = false;
+            StopCoroutine(fadeHide);
+            fadeHide = AnimateColorUpHide();
+            StartCoroutine(fadeHide);
         }
     }
 
@@ -182,9 +182,10 @@ public class SpawnManager : MonoBehaviour
             var tileObj = PrefabManager.Ins.tiledObj.Spawn(parentTile.transform, data.trans.position, data.trans.rotation);
             tileObj.transform.localScale = data.trans.scale;
             SpriteRenderer tileSprite = tileObj.GetComponent<SpriteRenderer>();
-            // Pooled tiles may come back with a colour from their last use, so every foreground
-            // tile is reset to white.
+            // Pooled tiles may come back with a colour or the hide material from their last use, so
+            // every foreground tile is reset to white and the prefab's material.
             Extension.ChangeColor(tileSprite, new Color(1, 1, 1, 1));
+            tileSprite.sharedMaterial = PrefabManager.Ins.tiledObj.GetComponent<SpriteRenderer>().sharedMaterial;
             tileSprite.sprite = data.sprite;
             tileSprite.flipX = data.flipX;
             tileSprite.flipY = data.flipY;
@@ -198,6 +199,7 @@ public class SpawnManager : MonoBehaviour
             SpriteRenderer tileSprite = tileObj.GetComponent<SpriteRenderer>();
             // Background tiles use the same prefab but are tinted dark.
             Extension.ChangeColor(tileSprite, new Color32(62, 33, 33, 255));
+            tileSprite.sharedMaterial = PrefabManager.Ins.tiledObj.GetComponent<SpriteRenderer>().sharedMaterial;
             tileSprite.sprite = data.sprite;
             tileSprite.flipX = data.flipX;
             tileSprite.flipY = data.flipY;
@@ -275,6 +277,9 @@ public class SpawnManager : MonoBehaviour
             }
             else if (colliderObj.name == "Xuyen0")
             {
+                // A pooled collider may come back as a trigger on another layer from its last use.
+                polygonCollider.isTrigger = false;
+                polygonCollider.gameObject.layer = PrefabManager.Ins.colliderObj.layer;
                 polygonCollider.usedByEffector = true;
                 PlatformEffector2D effector2D = colliderObj.GetComponent<PlatformEffector2D>();
                 if (effector2D == null)
@@ -286,6 +291,7 @@ public class SpawnManager : MonoBehaviour
             else
             {
                 polygonCollider.isTrigger = false;
+                polygonCollider.usedByEffector = false;
                 polygonCollider.gameObject.layer = LayerMask.NameToLayer("Land");
 
             }
@@ -678,9 +684,9 @@ public class SpawnManager : MonoBehaviour
 
         CameraControl.Ins.SetBound(mapSelect.top, mapSelect.right, mapSelect.bot, mapSelect.left);
         // The kill box spans the map width. With left = -10 and right = 30 it is 40 wide, centred
-        // at x = 20, 2 units below bot.
+        // at x = 10, 2 units below bot.
         boxKill.size = new Vector2(Mathf.Abs(mapSelect.right) + Mathf.Abs(mapSelect.left), 1);
-        boxKill.transform.position = new Vector3((Mathf.Abs(mapSelect.right) + Mathf.Abs(mapSelect.left)) / 2, mapSelect.bot - 2);
+        boxKill.transform.position = new Vector3((mapSelect.right + mapSelect.left) / 2, mapSelect.bot - 2);
     }
 
     public void ReSpawnMap(bool saveMe = false)
@@ -795,6 +801,7 @@ public class SpawnManager : MonoBehaviour
         // listMap must hold an entry after the current one, or this throws.
         map += 1;
         mapSelect = listMap[map];
+        SetBG();
         SpawnMap();
 
         yield return new WaitForSeconds(CameraControl.Ins.timeEnter);

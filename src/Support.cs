@@ -19,6 +19,8 @@ public class Support : OverridableMonoBehaviour {
     public void SetTarget() {
         // Starts small and grows to 0.8 over one second before following begins.
         transform.localScale = new Vector3(.2f,.2f);
+        // A helper taken again from its pool waits for the grow again.
+        isReady = false;
         target = FindObjectOfType<PlayerControl>().transform;
         transform.DOScale(.8f, 1).OnComplete(()=>{
             // Scale is cached after the tween so flipping keeps the grown size.

@@ -19,6 +19,7 @@ public class Transition : MonoBehaviour
     [SpineAnimation]
     public string aniOpen;
     UnityAction callback, callback2;
+    IEnumerator show;
     
 
 
@@ -45,8 +46,9 @@ public class Transition : MonoBehaviour
     {
         if (trackEntry.animation.name.Equals(aniClose) && callback != null)
         {
-            StopCoroutine(Show());
-            StartCoroutine(Show());
+            if (show != null) StopCoroutine(show);
+            show = Show();
+            StartCoroutine(show);
         }else if(trackEntry.animation.name.Equals(aniClose) && callback == null)
         {
             ani.state.SetAnimation(0, aniOpen, false);

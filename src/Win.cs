@@ -96,8 +96,8 @@ public class Win : MonoBehaviour
         Time.timeScale = 1;
         DataListMap dataMap = null;
         Ultis.LoadGameData<DataListMap>("DataMap.json", ref dataMap);
-        // Next advances only on a page that is not the last. Otherwise it goes home.
-        if (MapControl.currPage < dataMap.listDatamap.Count - 1)
+        // Next advances to the page's next level. After the page's last level it goes home.
+        if (MapControl.currPage < dataMap.listDatamap.Count)
         {
             if (MapControl.mapSelected >= dataMap.listDatamap[MapControl.currPage].dataLevel.Count)
             {

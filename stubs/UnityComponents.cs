@@ -97,6 +97,7 @@ namespace UnityEngine
         public Color color = new Color(1, 1, 1);
         public bool flipX, flipY;
         public Material material;
+        public Material sharedMaterial { get => material; set => material = value; }
     }
 
     public class LineRenderer : Component

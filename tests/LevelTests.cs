@@ -20,7 +20,7 @@ public class LevelTests : GameTest
         Assert.Equal(new Vector3(0, 1, 0), Player.transform.position);
         Assert.Equal(new Vector3(0, 1, -10), Camera.main.transform.position);
         Assert.Equal(40, One<ProCamera2D>().right);
-        Assert.Equal(new Vector3(25, -7), spawn.boxKill.transform.position);
+        Assert.Equal(new Vector3(15, -7), spawn.boxKill.transform.position);
         Assert.Single(Object.FindObjectsOfType<EnemyInTree>());
         Assert.Equal(2, Object.FindObjectsOfType<EnemyModel>().Length);
         Assert.Single(Object.FindObjectsOfType<SpriteRenderer>(), s => s.material == spawn.materialHide);
@@ -53,6 +53,16 @@ public class LevelTests : GameTest
         Scenes.Touch(Player, check, "OnTriggerExit2D");
         Host.Run(0.5f);
         Assert.Equal(1, SpawnManager.Ins.materialHide.color.a);
+
+        // A replay while the area is faded out lets the next entry fade it again.
+        Scenes.Touch(Player, check);
+        Host.Run(0.5f);
+        SpawnManager.Ins.ReSpawnMap(false);
+        Host.Run(3);
+        Assert.Equal(1, SpawnManager.Ins.materialHide.color.a);
+        Scenes.Touch(Player, check);
+        Host.Run(0.5f);
+        Assert.Equal(0, SpawnManager.Ins.materialHide.color.a);
     }
 
     [Fact]
@@ -138,13 +148,14 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void NextOnTheLastPageGoesHome()
+    public void NextOnTheLastPageOpensItsNextLevel()
     {
         Play(4, 1);
         Scenes.Touch(Player, Tagged("Finish"));
         Host.Run(1);
         Click(One<Win>().btnNext, 4);
-        Assert.True(MapControl.Ins);
+        Assert.Equal(2, MapControl.mapSelected);
+        Assert.Equal("Map34", SpawnManager.Ins.mapSelect.name);
     }
 
     [Fact]
@@ -200,11 +211,21 @@ public class LevelTests : GameTest
     {
         Play();
         int sprites = Object.FindObjectsOfType<SpriteRenderer>().Length;
+        // Map2 reuses the pooled hide tile as a plain one, and the trigger and the one-way collider
+        // for other kinds.
+        TiledMapModel next = SpawnManager.Ins.listMap[1];
+        next.listTileSet.AddRange(next.listHide);
+        next.listCollider.Add(next.listCollider[0]);
+        next.listCollider.RemoveAt(0);
         Scenes.Touch(Player, Tagged("Enemy"));
         SpawnManager.Ins.SpawnNextMap();
         Host.Run(3);
         Assert.Equal("Map2", SpawnManager.Ins.mapSelect.name);
-        Assert.Equal(sprites, Object.FindObjectsOfType<SpriteRenderer>().Length);
+        Assert.Equal(sprites + 1, Object.FindObjectsOfType<SpriteRenderer>().Length);
+        Assert.Single(Object.FindObjectsOfType<SpriteRenderer>(), s => s.material == SpawnManager.Ins.materialHide);
+        PolygonCollider2D[] colliders = Object.FindObjectsOfType<PolygonCollider2D>();
+        Assert.False(colliders.First(c => c.name == "Land0").usedByEffector);
+        Assert.False(colliders.First(c => c.name == "Xuyen0").isTrigger);
         Assert.Single(Object.FindObjectsOfType<PlayerControl>());
         Assert.Equal(3, UI.numOfHeart);
     }

@@ -20,10 +20,12 @@ public class MenuTests : GameTest
         Assert.Equal(1000, coin.count);
 
         save.listDatamap[0].dataLevel[0].star = 3;
+        save.listDatamap[1].dataLevel[7].star = 2;
         Ultis.SaveData("DataMap.json", save, true);
         data.CreateDataMap();
         Assert.Equal(3, Save().listDatamap[0].GetStar());
-        Assert.Equal(3, Save().GetAllStar());
+        Assert.Equal(2, Save().listDatamap[1].GetStar());
+        Assert.Equal(5, Save().GetAllStar());
 
         data.OpenFullMap();
         Assert.All(Save().listDatamap, m => Assert.All(m.dataLevel, l => Assert.Equal(1, l.status)));

@@ -130,6 +130,19 @@ public class ObjectTests : GameTest
         Host.Run(0.5f);
         Assert.False(support);
         Assert.Contains(Object.FindObjectsOfType<ParticleSystem>(), p => p.name == "ParFireWork(Clone)" && p.isEmitting);
+
+        // One taken again from its pool grows again before it follows.
+        GameObject prefab = new GameObject("support");
+        prefab.transform.SetParent(PrefabManager.Ins.tiledObj.transform.parent);
+        prefab.AddComponent<Support>();
+        support = prefab.Spawn(null, Vector3.zero).GetComponent<Support>();
+        support.SetTarget();
+        Host.Run(3.2f);
+        Assert.Same(support.gameObject, prefab.Spawn(null, Vector3.zero));
+        support.SetTarget();
+        Host.Run(0.5f);
+        Assert.InRange(support.transform.localScale.y, 0.3f, 0.7f);
+        Assert.Equal(Vector3.zero, support.transform.position);
     }
 
     [Fact]
