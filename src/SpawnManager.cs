@@ -295,9 +295,6 @@ public class SpawnManager : MonoBehaviour
                 polygonCollider.gameObject.layer = LayerMask.NameToLayer("Land");
 
             }
-            polygonCollider.points = new Vector2[data.points.Length];
-            // The points are assigned from the stored map data. The array sized on the line above
-            // is replaced at once.
             polygonCollider.points = data.points;
         }
     }
@@ -439,7 +436,7 @@ public class SpawnManager : MonoBehaviour
             {
                 continue;
             }
-            var objMap = data.prefab.Spawn(parentCheckPoint.transform, data.trans.position + new Vector3(0, 0, 5), data.trans.rotation);
+            data.prefab.Spawn(parentCheckPoint.transform, data.trans.position + new Vector3(0, 0, 5), data.trans.rotation);
             if (checkPoints.Count > 0)
             {
                 for (int j = 0; j < checkPoints.Count; j++)
@@ -602,7 +599,7 @@ public class SpawnManager : MonoBehaviour
             {
                 continue;
             }
-            var starObj = data.prefab.Spawn(parentStar.transform, data.trans.position, data.trans.rotation);
+            data.prefab.Spawn(parentStar.transform, data.trans.position, data.trans.rotation);
             if (starItems.Count == 0)
             {
                 starItems.Add(data.prefab);
@@ -653,7 +650,6 @@ public class SpawnManager : MonoBehaviour
         parentMonster.transform.SetParent(parentMap.transform);
 
         parentHide = new GameObject("hide");
-        parentHide.transform.position = parentHide.transform.position;
         parentHide.transform.SetParent(parentMap.transform);
 
         parentEnemy = new GameObject("enemy");
