@@ -73,11 +73,11 @@ public class EnemyModel : MonoBehaviour
         // The reversed path is built once and cached; for points A, B, C it holds C, B, A.
         if (pathMoveBack == null)
         {
-            int a = pathMove.Length;
-            pathMoveBack = new Vector3[a];
-            for (int i = 0; i < a; i++)
+            int length = pathMove.Length;
+            pathMoveBack = new Vector3[length];
+            for (int i = 0; i < length; i++)
             {
-                pathMoveBack[i] = pathMove[a - i - 1];
+                pathMoveBack[i] = pathMove[length - i - 1];
             }
         }
 

@@ -18,7 +18,7 @@ public class Transition : MonoBehaviour
     public string aniClose;
     [SpineAnimation]
     public string aniOpen;
-    UnityAction callback, callback2;
+    UnityAction callback, callbackOpened;
     IEnumerator show;
     
 
@@ -40,7 +40,7 @@ public class Transition : MonoBehaviour
 
     /// <summary>
     /// After close, a set callback runs after timeDelay, then open plays. Without one, open plays
-    /// at once. callback2 stays set until the next Hide.
+    /// at once. callbackOpened stays set until the next Hide.
     /// </summary>
     void State_Complete(TrackEntry trackEntry)
     {
@@ -54,9 +54,9 @@ public class Transition : MonoBehaviour
             ani.state.SetAnimation(0, aniOpen, false);
         }
 
-        if (trackEntry.animation.name.Equals(aniOpen) && callback2 != null)
+        if (trackEntry.animation.name.Equals(aniOpen) && callbackOpened != null)
         {
-            callback2.Invoke();
+            callbackOpened.Invoke();
         }
     }
 
@@ -70,9 +70,9 @@ public class Transition : MonoBehaviour
         callback = null;
     }
 
-    public void Hide(UnityAction callback, UnityAction callback2 = null){
+    public void Hide(UnityAction callback, UnityAction callbackOpened = null){
         this.callback = callback;
-        this.callback2 = callback2;
+        this.callbackOpened = callbackOpened;
         ani.state.SetAnimation(0, aniClose, false);
     }
 
