@@ -29,7 +29,7 @@ public class BulletPlayer : Bullet {
     private void OnEnable()
     {
         // Pooled bullets keep their last rotation, so reset it before the spin restarts.
-        transform.rotation = Quaternion.Euler(0, 0, 0);
+        transform.rotation = Quaternion.identity;
         Rotate();
     }
 

@@ -25,7 +25,7 @@ public class RotateObj : MonoBehaviour
         if (enabled)
         {
             transform.DOKill();
-            transform.rotation = Quaternion.Euler(0, 0, 0);
+            transform.rotation = Quaternion.identity;
         }
     }
 }
