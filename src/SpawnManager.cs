@@ -176,6 +176,7 @@ public class SpawnManager : MonoBehaviour
 
     void SpawnTileMap()
     {
+        Material tileMaterial = PrefabManager.Ins.tiledObj.GetComponent<SpriteRenderer>().sharedMaterial;
         for (var i = 0; i < mapSelect.listTileSet.Count; i++)
         {
             Tileset data = mapSelect.listTileSet[i];
@@ -185,7 +186,7 @@ public class SpawnManager : MonoBehaviour
             // Pooled tiles may come back with a colour or the hide material from their last use, so
             // every foreground tile is reset to white and the prefab's material.
             Extension.ChangeColor(tileSprite, new Color(1, 1, 1, 1));
-            tileSprite.sharedMaterial = PrefabManager.Ins.tiledObj.GetComponent<SpriteRenderer>().sharedMaterial;
+            tileSprite.sharedMaterial = tileMaterial;
             tileSprite.sprite = data.sprite;
             tileSprite.flipX = data.flipX;
             tileSprite.flipY = data.flipY;
@@ -199,7 +200,7 @@ public class SpawnManager : MonoBehaviour
             SpriteRenderer tileSprite = tileObj.GetComponent<SpriteRenderer>();
             // Background tiles use the same prefab but are tinted dark.
             Extension.ChangeColor(tileSprite, new Color32(62, 33, 33, 255));
-            tileSprite.sharedMaterial = PrefabManager.Ins.tiledObj.GetComponent<SpriteRenderer>().sharedMaterial;
+            tileSprite.sharedMaterial = tileMaterial;
             tileSprite.sprite = data.sprite;
             tileSprite.flipX = data.flipX;
             tileSprite.flipY = data.flipY;
